@@ -1,0 +1,13 @@
+using System.ServiceModel;
+namespace KactusDiscovery
+{
+    public class ServiceWrapper<T>
+    {
+        public T Channel { get; private set; }
+
+        public ServiceWrapper(string valueA, string valueB)
+        {
+            Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB)).CreateChannel();
+        }
+    }
+}
