@@ -29,8 +29,7 @@ namespace KNmHiCarWCF
         public static void Main(string[] args)
         {
             int puerto = args.Length > 0 ? int.Parse(args[0]) : 8523;
-            Abrir(puerto);
-            Console.WriteLine("KNmHiCarWCF escuchando en net.tcp://localhost:" + puerto + "/KNmHiCarWCF");
+            Console.WriteLine("KNmHiCarWCF escuchando en " + Abrir(puerto).Description.Endpoints[0].Address);
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
         }
 
