@@ -41,6 +41,8 @@ namespace KNmHiCarBD.Tests
             Assert.Equal(new object[] { "ana" }, datos);
             Assert.Equal(1, car.ProgramLogin(new object[] { "ana", "" }, out datos, out error));
             Assert.Equal("Usuario o clave vacíos", error);
+            host.Close();
+            Assert.Equal(1, car.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
         }
 
         [Fact]

@@ -97,8 +97,8 @@ namespace KNmHiCarBD
                 g_data_in = p_data_in; object[] paramERROR = (object[])p_data_in; object[] rptaERROR; int fErrorLogin = com.ProgramLogin(paramERROR, out rptaERROR, out p_txtError); p_data_out = rptaERROR; return fErrorLogin;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
-            catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }
-            catch (System.TimeoutException ex) { p_data_out = 0; p_txtError = ex.Message; return 0; }/*Tiempo de espera agotado*/
+            catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 1; }
+            catch (System.TimeoutException ex) { p_data_out = 0; p_txtError = ex.Message; return 1; }/*Tiempo de espera agotado*/
             catch (Exception ex) { throw new COMException(ex.Message); }
         }
 
