@@ -51,7 +51,7 @@ namespace KNmHiCarBD
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException) { InicializaServer(); object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); return ((ret == null) ? DBNull.Value : ret); }
-            catch (System.TimeoutException) { InicializaServer(); object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); return ((ret == null) ? DBNull.Value : ret); }
+            catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + Message); }
             catch (Exception ex) { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
 
