@@ -7,7 +7,7 @@ namespace KNmHiCarBD
     [ComVisible(true)]
     public interface ICarBridge
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string servicio);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();

@@ -21,22 +21,22 @@ namespace KNmHiCarBD
         private object g_data_out;
         private string g_Txterror;
 
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_servicio;
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_servicio);
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw (new COMException(g_Txterror));
             }
         }
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string servicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmHiCarWCF>(valueA, valueB).Channel;
+            g_servidor = servidor;
+            g_servicio = servicio;
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmHiCarWCF>(servidor, servicio).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)

@@ -5,9 +5,9 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string servidor, string servicio)
         {
-            Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB)).CreateChannel();
+            Channel = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + servidor + "/" + servicio)).CreateChannel();
         }
     }
 }
