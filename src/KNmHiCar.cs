@@ -94,7 +94,7 @@ namespace KNmHiCarBD
         {
             try
             {
-                g_data_in = p_data_in; object[] paramERROR = (object[])p_data_in; object[] rptaERROR; int fErrorLogin = com.ProgramLogin(paramERROR, out rptaERROR, out p_txtError); p_data_out = rptaERROR; return fErrorLogin;
+                g_data_in = p_data_in; object[] paramLogin = (object[])p_data_in; object[] rptaLogin; int fErrorLogin = com.ProgramLogin(paramLogin, out rptaLogin, out p_txtError); p_data_out = rptaLogin; return fErrorLogin;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { p_data_out = 0; p_txtError = ex.Message; return 1; }
@@ -134,8 +134,8 @@ namespace KNmHiCarBD
         {
             try
             {
-                object[] paramGeneric = (object[])pDataIN;
-                int ReturnGenerarRMT = com.GenerarRMT(paramGeneric); return ReturnGenerarRMT;
+                object[] paramGenerarRMT = (object[])pDataIN;
+                int ReturnGenerarRMT = com.GenerarRMT(paramGenerarRMT); return ReturnGenerarRMT;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); }
@@ -145,7 +145,7 @@ namespace KNmHiCarBD
 
         public void AsignaEmpresa(object pDataIN)
         {
-            try { object[] paramGeneric = (object[])pDataIN; com.AsignaEmpresa(paramGeneric); } catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); } catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); } catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); } catch (Exception ex) { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
+            try { object[] paramAsignaEmpresa = (object[])pDataIN; com.AsignaEmpresa(paramAsignaEmpresa); } catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); } catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); } catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); } catch (Exception ex) { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
 
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
