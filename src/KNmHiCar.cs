@@ -47,10 +47,10 @@ namespace KNmHiCarBD
         {
             try
             {
-                object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); return ((ret == null) ? DBNull.Value : ret);
+                return com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData) ?? DBNull.Value;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
-            catch (System.ServiceModel.CommunicationException) { InicializaServer(); object ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); return ((ret == null) ? DBNull.Value : ret); }
+            catch (System.ServiceModel.CommunicationException) { InicializaServer(); return com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData) ?? DBNull.Value; }
             catch (System.TimeoutException ex) { throw new COMException(ex.GetType().FullName + Message); }
             catch (Exception ex) { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -59,7 +59,7 @@ namespace KNmHiCarBD
         {
             if (CommandText == null) { CommandText = ""; }
             if (Params is System.DBNull) { Params = ""; }
-            object[] ParamsRef = (object[])(Params is object[] && !(Params is System.DBNull) ? Params : new object[] { Params });
+            object[] ParamsRef = (object[])(Params is object[] ? Params : new object[] { Params });
             try { var ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsRef, ref OwnerData); Params = ""; return ret; }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException) { InicializaServer(); var ret = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsRef, ref OwnerData); Params = ""; return ret; }
@@ -68,7 +68,7 @@ namespace KNmHiCarBD
         }
         public object AS_DataRequest(string ProviderName, object Data)
         {
-            object[] DataRef = (object[])((!(Data is System.DBNull)) ? Data : new object[] { "" });
+            object[] DataRef = (object[])(!(Data is System.DBNull) ? Data : new object[] { "" });
             try { return com.AS_DataRequest(ProviderName, DataRef); }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException) { InicializaServer(); return com.AS_DataRequest(ProviderName, DataRef); }
@@ -135,7 +135,7 @@ namespace KNmHiCarBD
             try
             {
                 object[] paramGenerarRMT = (object[])pDataIN;
-                int ReturnGenerarRMT = com.GenerarRMT(paramGenerarRMT); return ReturnGenerarRMT;
+                return com.GenerarRMT(paramGenerarRMT);
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  " + Message); }
@@ -159,7 +159,7 @@ namespace KNmHiCarBD
 
         public void Dispose()
         {
-            if (com != null) { if (((IClientChannel)(com)).State == CommunicationState.Faulted) { ((IClientChannel)(com)).Abort(); } else ((ICommunicationObject)((IClientChannel)(com))).Close(); };
+            if (com != null) { if (((IClientChannel)com).State == CommunicationState.Faulted) { ((IClientChannel)com).Abort(); } else ((IClientChannel)com).Close(); }
         }
     }
 }
